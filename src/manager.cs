@@ -90,9 +90,8 @@ void Update()
               Debug.Log("gameover");
               findejuego();
         }
-        // Exact equality: the +2 perfect hits can skip a threshold, e.g. 4 to 6 misses 5, and then
-        // the higher ones never match.
-        if(score==valorNivel){
+        // Reaching or passing the threshold levels up once, so a +2 perfect from 4 to 6 still counts.
+        if(score>=valorNivel){
             Debug.Log("nivel");
             // Each level shortens the maximum spawn gap by 0.5 seconds, down to a floor of 1.
             velo -= 0.5f;

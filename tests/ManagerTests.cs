@@ -150,6 +150,22 @@ public class ManagerTests : GameTest
     }
 
     [Fact]
+    public void APerfectThatJumpsOverAThresholdLevelsUpOnce()
+    {
+        StartRound();
+        for (int i = 0; i < 4; i++) Tap(managerLanes, 0, 0.3f);
+        Scene.Type("1");
+        Tap(managerLanes, 2, 0);
+        Scene.Type("1");
+        Assert.Equal(10, Private<int>(game, "valorNivel"));
+        Assert.Equal(4.5f, Private<float>(game, "velo"));
+        for (int i = 0; i < 4; i++) Tap(managerLanes, 0, 0.3f);
+        Scene.Type("1");
+        Assert.Equal(15, Private<int>(game, "valorNivel"));
+        Assert.Equal(4f, Private<float>(game, "velo"));
+    }
+
+    [Fact]
     public void GameOverClearsTheArrowsAndSavesTheRecord()
     {
         StartRound();
