@@ -1,5 +1,6 @@
-// The engine's part for the game: builds the manager scene in code, runs its frames and turns typed
-// lines into button clicks, printing one line of what the screen shows after each.
+// The engine's part for the game: builds the manager scene (or, given "colision", the colision scene) in
+// code, runs its frames and turns typed lines into button clicks, printing one line of what the screen
+// shows after each.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -7,7 +8,8 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-Scene.Manager();
+if (args.Length > 0 && args[0] == "colision") Scene.Colision();
+else Scene.Manager();
 string line;
 while ((line = Console.ReadLine()) != null) Console.WriteLine(Scene.Type(line.Trim()));
 
@@ -17,6 +19,9 @@ public static class Scene
     public static Transform[] prefabs;
     public static ParticleSystem[] particles;
     public static manager game;
+    public static colision judge;
+    public static instanciadorScript spawner;
+    public static Instancer instancer;
     static Dictionary<string, object> fields;
     static Dictionary<string, Action> clicks;
     static Func<string> screen;
@@ -75,6 +80,20 @@ public static class Scene
         screen = () => $"score {game.scoreText.text} bars {game.powerbar.value}/{game.powerbar2.value} highscore {game.highscore.text}"
             + $" | menu {Shown(game.menu)} continue {Shown(game.continuebutton)} rola {Shown(game.rola)} | nene {game.neneanim.state} | "
             + Lanes(manager.upArrows, manager.downArrows, manager.leftArrows, manager.rightArrows);
+        Engine.Frame(1 / 60f);
+    }
+
+    public static void Colision()
+    {
+        judge = Wire(Target("target").AddComponent<colision>());
+        spawner = Wire(new GameObject("instanciador").AddComponent<instanciadorScript>());
+        fields["prefabFlecha"] = prefabs[0];
+        instancer = Wire(new GameObject("instancer").AddComponent<Instancer>());
+        clicks = new Dictionary<string, Action>
+        {
+            ["left"] = judge.LeftPressed, ["right"] = judge.RightPressed, ["up"] = judge.UpPressed, ["down"] = judge.DownPressed,
+        };
+        screen = () => Lanes(colision.upArrows, colision.downArrows, colision.leftArrows, colision.rightArrows);
         Engine.Frame(1 / 60f);
     }
 

@@ -9,13 +9,14 @@ using UnityEngine;
 public abstract class GameTest
 {
     protected static readonly List<GameObject>[] managerLanes = { manager.upArrows, manager.downArrows, manager.leftArrows, manager.rightArrows };
+    protected static readonly List<GameObject>[] colisionLanes = { colision.upArrows, colision.downArrows, colision.leftArrows, colision.rightArrows };
 
     protected GameTest()
     {
         Engine.Reset();
         File.Delete("playerprefs.txt");
         Environment.SetEnvironmentVariable("PLAY_GAMES_SIGNIN", null);
-        foreach (var lane in managerLanes) lane.Clear();
+        foreach (var lane in managerLanes.Concat(colisionLanes)) lane.Clear();
     }
 
     /// <summary>Puts a copy of the lane's prefab at the given height as that lane's oldest arrow.</summary>
