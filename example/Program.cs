@@ -16,6 +16,7 @@ while ((line = Console.ReadLine()) != null) Console.WriteLine(Scene.Type(line.Tr
 public static class Scene
 {
     public static readonly string[] lanes = { "up", "down", "left", "right" };
+    public static Transform target;
     public static Transform[] prefabs;
     public static ParticleSystem[] particles;
     public static manager game;
@@ -26,14 +27,16 @@ public static class Scene
     static Dictionary<string, Action> clicks;
     static Func<string> screen;
 
-    /// <summary>The arrow prefabs, particles and materials, set on a script's public fields by name as a scene file would.</summary>
+    /// <summary>The arrow prefabs, particles and materials, set on a script's public fields by name as a scene file would.
+    /// The target stands at 1, above the 0 where baja stops an arrow, so that an arrow is late before it stops; the prefabs
+    /// stand 5.5 above it, where the fall step level with it falls on a frame of 1/60 s.</summary>
     static GameObject Target(string name)
     {
         prefabs = lanes.Select(lane =>
         {
             var arrow = Engine.Prefab(new GameObject(lane));
             arrow.tag = lane;
-            arrow.transform.position = new Vector3(0, 5, 0);
+            arrow.transform.position = new Vector3(0, 6.5f, 0);
             arrow.AddComponent<baja>();
             return arrow.transform;
         }).ToArray();
@@ -49,7 +52,9 @@ public static class Scene
             ["perfect"] = new Material("perfect"), ["good"] = new Material("good"), ["late"] = new Material("late"),
         };
         for (int i = 0; i < lanes.Length; i++) fields[particles[i].gameObject.name] = particles[i];
-        return new GameObject(name);
+        target = new GameObject(name).transform;
+        target.position = new Vector3(0, 1, 0);
+        return target.gameObject;
     }
 
     static T Wire<T>(T script)
@@ -99,9 +104,9 @@ public static class Scene
 
     static string Shown(GameObject gameObject) => gameObject.activeSelf ? "shown" : "hidden";
 
-    /// <summary>Each lane's oldest arrow's height and the material on its particle.</summary>
+    /// <summary>Each lane's oldest arrow's height above the target and the material on its particle.</summary>
     static string Lanes(params List<GameObject>[] arrows) => string.Join(" ", lanes.Select((lane, i) =>
-        lane + ":" + (arrows[i].Count > 0 ? arrows[i][0].transform.position.y.ToString("0.00", CultureInfo.InvariantCulture) : "-")
+        lane + ":" + (arrows[i].Count > 0 ? (arrows[i][0].transform.position.y - target.position.y).ToString("0.00", CultureInfo.InvariantCulture) : "-")
         + ":" + (particles[i].GetComponent<Renderer>().material?.name ?? "-")));
 
     /// <summary>A whole number N runs N frames of 1/60 s; a button's name clicks it.</summary>

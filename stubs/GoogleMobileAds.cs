@@ -1,5 +1,6 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api): a plain rewarded video that loads at once and
-// rewards as soon as it is shown.
+// rewards as soon as it is shown; with REWARDED_VIDEO=close in the environment the player closes it
+// before the reward.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -13,12 +14,12 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId) => loaded = true;
         public bool IsLoaded() => loaded;
 
-        /// <summary>Plays the loaded ad and rewards it; none is loaded after it until the next LoadAd.</summary>
+        /// <summary>Plays the loaded ad and rewards it unless it is closed first; none is loaded after it until the next LoadAd.</summary>
         public void Show()
         {
             if (!loaded) return;
             loaded = false;
-            OnAdRewarded?.Invoke(this, new Reward());
+            if (Environment.GetEnvironmentVariable("REWARDED_VIDEO") != "close") OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 

@@ -16,14 +16,15 @@ public abstract class GameTest
         Engine.Reset();
         File.Delete("playerprefs.txt");
         Environment.SetEnvironmentVariable("PLAY_GAMES_SIGNIN", null);
+        Environment.SetEnvironmentVariable("REWARDED_VIDEO", null);
         foreach (var lane in managerLanes.Concat(colisionLanes)) lane.Clear();
     }
 
-    /// <summary>Puts a copy of the lane's prefab at the given height as that lane's oldest arrow.</summary>
+    /// <summary>Puts a copy of the lane's prefab at the given height above the target as that lane's oldest arrow.</summary>
     protected static GameObject Place(List<GameObject>[] lanes, int lane, float height)
     {
         var arrow = UnityEngine.Object.Instantiate(Scene.prefabs[lane].gameObject);
-        arrow.transform.position = new Vector3(0, height, 0);
+        arrow.transform.position = new Vector3(0, Scene.target.position.y + height, 0);
         lanes[lane].Insert(0, arrow);
         return arrow;
     }

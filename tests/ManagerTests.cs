@@ -62,7 +62,7 @@ public class ManagerTests : GameTest
         var arrow = managerLanes.SelectMany(lane => lane).Single();
         Assert.InRange(Private<float>(game, "Timer"), 0, 5);
         Scene.Type("10");
-        Assert.True(arrow.transform.position.y < 5);
+        Assert.True(arrow.transform.position.y < Scene.prefabs[0].position.y);
         Assert.Equal("0", game.scoreText.text);
     }
 
