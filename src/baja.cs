@@ -15,7 +15,7 @@ public class baja : MonoBehaviour {
     // Update is called once per frame
     private void Update() {
 
-        if (transform.position.y == 0f) {
+        if (transform.position.y <= 0f) {
             CancelInvoke("MakeBlockFall");
         }
     }

@@ -115,16 +115,15 @@ public class colision : MonoBehaviour {
     }
 
     public void LeftPressed() {
-        // Perfect needs the arrow's y to equal this object's y exactly.
-        if (leftArrows.Count > 0 && leftArrows[0].transform.position.y - transform.position.y == 0f) {
+        // Perfect needs the arrow's y level with this object's y, to within half of its 0.1 fall step.
+        if (leftArrows.Count > 0 && Mathf.Abs(leftArrows[0].transform.position.y - transform.position.y) < 0.05f) {
             Destroy(leftArrows[0]);
             leftArrows.RemoveAt(0);
             leftParticle.GetComponent<Renderer>().material = perfect;
             leftParticle.Emit(1);
         }
-        // Good accepts any offset from -0.5 to 0.5 inclusive and tests whichever arrow is at index
-        // 0 after the perfect check.
-        if (leftArrows.Count > 0 && leftArrows[0].transform.position.y - transform.position.y <= 0.5f) {
+        // Otherwise good accepts any offset from -0.5 to 0.5 inclusive, so one tap removes one arrow.
+        else if (leftArrows.Count > 0 && leftArrows[0].transform.position.y - transform.position.y <= 0.5f) {
             if (leftArrows[0].transform.position.y - transform.position.y >= -0.5f) {
                 Destroy(leftArrows[0]);
                 leftArrows.RemoveAt(0);
@@ -138,13 +137,13 @@ public class colision : MonoBehaviour {
     /// Same perfect and good rules as LeftPressed, using the right arrows and particle.
     /// </summary>
     public void RightPressed() {
-        if (rightArrows.Count > 0 && rightArrows[0].transform.position.y - transform.position.y == 0f) {
+        if (rightArrows.Count > 0 && Mathf.Abs(rightArrows[0].transform.position.y - transform.position.y) < 0.05f) {
             Destroy(rightArrows[0]);
             rightArrows.RemoveAt(0);
             rightParticle.GetComponent<Renderer>().material = perfect;
             rightParticle.Emit(1);
         }
-        if (rightArrows.Count > 0 && rightArrows[0].transform.position.y - transform.position.y <= 0.5f) {
+        else if (rightArrows.Count > 0 && rightArrows[0].transform.position.y - transform.position.y <= 0.5f) {
             if (rightArrows[0].transform.position.y - transform.position.y >= -0.5f) {
                 Debug.Log("good");
                 Destroy(rightArrows[0]);
@@ -160,14 +159,14 @@ public class colision : MonoBehaviour {
     /// Same perfect and good rules as LeftPressed, using the up arrows and particle.
     /// </summary>
     public void UpPressed() {
-        if (upArrows.Count > 0 && upArrows[0].transform.position.y - transform.position.y == 0f) {
+        if (upArrows.Count > 0 && Mathf.Abs(upArrows[0].transform.position.y - transform.position.y) < 0.05f) {
             Debug.Log("perfect");
             Destroy(upArrows[0]);
             upArrows.RemoveAt(0);
             upParticle.GetComponent<Renderer>().material = perfect;
             upParticle.Emit(1);
         }
-        if (upArrows.Count > 0 && upArrows[0].transform.position.y - transform.position.y <= 0.5f) {
+        else if (upArrows.Count > 0 && upArrows[0].transform.position.y - transform.position.y <= 0.5f) {
             if (upArrows[0].transform.position.y - transform.position.y >= -0.5f) {
                 Debug.Log("good");
                 Destroy(upArrows[0]);
@@ -183,14 +182,14 @@ public class colision : MonoBehaviour {
     /// Same perfect and good rules as LeftPressed, using the down arrows and particle.
     /// </summary>
     public void DownPressed() {
-        if (downArrows.Count > 0 && downArrows[0].transform.position.y - transform.position.y == 0f) {
+        if (downArrows.Count > 0 && Mathf.Abs(downArrows[0].transform.position.y - transform.position.y) < 0.05f) {
             Debug.Log("perfect");
             Destroy(downArrows[0]);
             downArrows.RemoveAt(0);
             downParticle.GetComponent<Renderer>().material = perfect;
             downParticle.Emit(1);
         }
-        if (downArrows.Count > 0 && downArrows[0].transform.position.y - transform.position.y <= 0.5f) {
+        else if (downArrows.Count > 0 && downArrows[0].transform.position.y - transform.position.y <= 0.5f) {
             if (downArrows[0].transform.position.y - transform.position.y >= -0.5f) {
                 Debug.Log("good");
                 Destroy(downArrows[0]);

@@ -170,7 +170,7 @@ Timer-=Time.deltaTime;
 
 
 /// <summary>
-/// Grades a tap against the oldest left arrow only: exact height gives perfect (+2 score), within
+/// Grades a tap against the oldest left arrow only: level height gives perfect (+2 score), within
 /// ±0.5 gives good (+1), and a tap outside that window does nothing and costs no power.
 /// </summary>
 public void LeftPressed(){
@@ -178,8 +178,9 @@ public void LeftPressed(){
     if(leftArrows.Count < 1){
         return;
     }
-    // Float equality, so perfect needs the arrow exactly level with this object's height.
-    if(leftArrows[0].transform.position.y- transform.position.y ==0){
+    // Perfect needs the arrow level with this object's height, to within half of its 0.1 fall step,
+    // since float steps never land on it exactly.
+    if(Mathf.Abs(leftArrows[0].transform.position.y- transform.position.y) < 0.05f){
                 
                 Destroy(leftArrows[0]);
                 leftArrows.RemoveAt(0);
@@ -205,7 +206,7 @@ public void LeftPressed(){
          if(rightArrows.Count < 1){
              return;
          }
-         if(rightArrows[0].transform.position.y-transform.position.y ==0){
+         if(Mathf.Abs(rightArrows[0].transform.position.y-transform.position.y) < 0.05f){
                 
                 Destroy(rightArrows[0]);
                 rightArrows.RemoveAt(0);
@@ -231,7 +232,7 @@ public void LeftPressed(){
          if(upArrows.Count < 1){
              return;
          }
-         if(upArrows[0].transform.position.y- transform.position.y ==0){
+         if(Mathf.Abs(upArrows[0].transform.position.y- transform.position.y) < 0.05f){
                 
                 Destroy(upArrows[0]);
                 upArrows.RemoveAt(0);
@@ -257,7 +258,7 @@ public void LeftPressed(){
          if(downArrows.Count < 1){
              return;
          }
-         if(downArrows[0].transform.position.y- transform.position.y ==0){
+         if(Mathf.Abs(downArrows[0].transform.position.y- transform.position.y) < 0.05f){
                 
                 Destroy(downArrows[0]);
                 downArrows.RemoveAt(0);
@@ -337,15 +338,14 @@ public void LeftPressed(){
         menu.SetActive(true);
      }
      /// <summary>
-     /// Restores the play UI at once, but start is set only by HandleOnAdRewarded, so play resumes
-     /// only after the reward fires.
+     /// Shows the rewarded video; the play UI comes back and play resumes only when the reward fires,
+     /// so a video closed before it leaves the menu and continue button up.
      /// </summary>
      public void continuar()
     {
 
         if(rewardBasedVideoAd.IsLoaded()){
             rewardBasedVideoAd.Show();
-            aftervideo();
         }
         else{
             continuebutton.SetActive(false);
@@ -359,10 +359,12 @@ public void LeftPressed(){
         this.rewardBasedVideoAd.LoadAd(new AdRequest.Builder().Build(), adUnitId);
     }
        /// <summary>
-       /// Sets start without resetting score or speed, so the round carries on from where it ended.
+       /// Restores the play UI and sets start without resetting score or speed, so the round carries on
+       /// from where it ended.
        /// </summary>
        public void HandleOnAdRewarded(object sender, Reward args)
     {
+        aftervideo();
         start = true;
     }
     void aftervideo(){

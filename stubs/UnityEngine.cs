@@ -164,6 +164,11 @@ namespace UnityEngine
         public static float Range(float min, float max) => min + (max - min) * generator.Next(0x1000001) / 0x1000000;
     }
 
+    public static class Mathf
+    {
+        public static float Abs(float f) => Math.Abs(f);
+    }
+
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);

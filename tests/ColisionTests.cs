@@ -33,7 +33,7 @@ public class ColisionTests : GameTest
     public void TapsLevelWithTheTargetArePerfectAndWithinHalfGood()
     {
         Scene.Colision();
-        var arrows = new[] { Place(colisionLanes, 0, 0), Place(colisionLanes, 1, 0.5f), Place(colisionLanes, 2, -0.5f), Place(colisionLanes, 3, 0) };
+        var arrows = new[] { Place(colisionLanes, 0, 0), Place(colisionLanes, 1, 0.5f), Place(colisionLanes, 2, -0.5f), Place(colisionLanes, 3, 0.04f) };
         foreach (var lane in Scene.lanes) Scene.Type(lane);
         Assert.All(arrows, arrow => Assert.DoesNotContain(arrow, colisionLanes.SelectMany(lane => lane)));
         Assert.Equal(new[] { "perfect", "good", "good", "perfect" }, Enumerable.Range(0, 4).Select(Material));

@@ -78,6 +78,8 @@ public class ManagerTests : GameTest
         Assert.Equal(0.2f, game.powerbar2.value);
         Assert.Equal("perfect", Material(2));
         Assert.Equal(1, Scene.particles[2].emitted);
+        Tap(managerLanes, 3, 0.04f);
+        Assert.Equal("perfect", Material(3));
     }
 
     [Fact]
@@ -204,6 +206,17 @@ public class ManagerTests : GameTest
         Scene.Manager();
         Assert.DoesNotContain("leaderboard", Printed(() => Scene.Type("board")));
         Assert.Equal("error", game.scoreText.text);
+    }
+
+    [Fact]
+    public void AVideoClosedBeforeItsRewardLeavesTheMenuAndContinueUp()
+    {
+        System.Environment.SetEnvironmentVariable("REWARDED_VIDEO", "close");
+        StartRound();
+        PlayToGameOver();
+        Scene.Type("continue");
+        Assert.True(game.menu.activeSelf);
+        Assert.True(game.continuebutton.activeSelf);
     }
 
     [Fact]
