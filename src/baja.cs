@@ -3,13 +3,13 @@ using UnityEngine;
 public class baja : MonoBehaviour {
 
     /// <summary>
-    /// Seconds between fall steps, not a distance; each step lowers the block 0.1 units.
+    /// Seconds between fall steps; each step lowers the block 0.1 units.
     /// </summary>
-    private float fallSpeed = 0.015f;
+    private float fallInterval = 0.015f;
 
     // Start is called before the first frame update
     private void Start() {
-        InvokeRepeating("MakeBlockFall", 0f, fallSpeed);
+        InvokeRepeating("MakeBlockFall", 0f, fallInterval);
     }
 
     // Update is called once per frame
