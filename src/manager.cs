@@ -313,18 +313,18 @@ public void LeftPressed(){
          rightArrows.Clear();
          upArrows.Clear();
          downArrows.Clear();
-         GameObject[] arrows1 = GameObject.FindGameObjectsWithTag("up");
-        for (int i = 0; i < arrows1.Length; i++)
-            Destroy(arrows1[i]);
-        GameObject[] arrows2 = GameObject.FindGameObjectsWithTag("down");
-        for (int i = 0; i < arrows2.Length; i++)
-            Destroy(arrows2[i]);
-            GameObject[] arrows3 = GameObject.FindGameObjectsWithTag("left");
-        for (int i = 0; i < arrows3.Length; i++)
-            Destroy(arrows3[i]);
-        GameObject[] arrows4 = GameObject.FindGameObjectsWithTag("right");
-        for (int i = 0; i < arrows4.Length; i++)
-            Destroy(arrows4[i]);
+         GameObject[] upTagged = GameObject.FindGameObjectsWithTag("up");
+        for (int i = 0; i < upTagged.Length; i++)
+            Destroy(upTagged[i]);
+        GameObject[] downTagged = GameObject.FindGameObjectsWithTag("down");
+        for (int i = 0; i < downTagged.Length; i++)
+            Destroy(downTagged[i]);
+            GameObject[] leftTagged = GameObject.FindGameObjectsWithTag("left");
+        for (int i = 0; i < leftTagged.Length; i++)
+            Destroy(leftTagged[i]);
+        GameObject[] rightTagged = GameObject.FindGameObjectsWithTag("right");
+        for (int i = 0; i < rightTagged.Length; i++)
+            Destroy(rightTagged[i]);
         // Power goes back to 0 so a rewarded continue resumes without triggering game over again
         // at once.
         power =0;
